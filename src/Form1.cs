@@ -112,16 +112,21 @@ namespace WindowsApplication1
 				}		
 				else
 				{
-					// Waits at most seconds * 1000 = 10000 ms. Output is read only after the tool
-					// has exited, so on a timeout the text file gets the note instead.
+					// Waits at most seconds * 1000 = 10000 ms. Output is read while the tool runs, so
+					// a full pipe cannot stall it; on a timeout the tool is killed and the text file
+					// gets the note instead.
+					System.Threading.Tasks.Task<string> text= pr.StandardOutput.ReadToEndAsync();
 					exitedOnTime= pr.WaitForExit(seconds * 1000);
 					if (exitedOnTime)
 					{
 						sr= pr.StandardOutput;
-						results= sr.ReadToEnd();
+						results= text.Result;
 					}
 					else				
+					{
+						pr.Kill();
 						results= "Timed out at " + seconds + " seconds waiting for application to exit.";
+					}
 				}
 				string filename =file.Name.Remove(file.Name.LastIndexOf("."));
 				sw= File.CreateText(output+"\\"+filename+".txt");

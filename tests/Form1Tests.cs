@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -50,6 +51,28 @@ namespace Tests
 				File.Delete(Images + "/nodot");
 			}
 			Assert.Equal("An error occurred running application.", thrown.Message);
+		}
+
+		[Fact]
+		public void KeepsToolOutputBeyondThePipeBuffer()
+		{
+			string bin = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(bin);
+			File.WriteAllText(bin + "/gocr044", "#!/bin/sh\nseq 20000\n");
+			Process.Start("chmod", "+x " + bin + "/gocr044").WaitForExit();
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			Directory.CreateDirectory(Images);
+			File.Copy("hello.gif", Images + "/hello.gif", true);
+			try
+			{
+				string temp = ShowForm1();
+				Assert.EndsWith("\n20000\n", File.ReadAllText(temp + "/txt/hello.txt"));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
 		}
 	}
 }
