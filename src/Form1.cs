@@ -75,8 +75,8 @@ namespace WindowsApplication1
         FileInfo file = Files[i];
         input = directory +"\\"+file.Name;
 
-        // Cuts at the last dot, so "a.b.gif" becomes "a.b"; a name with no dot makes Remove throw.
-        string filnavn =file.Name.Remove(file.Name.LastIndexOf("."));
+        // Cuts at the last dot, so "a.b.gif" becomes "a.b"; a name with no dot stays whole.
+        string filnavn =Path.GetFileNameWithoutExtension(file.Name);
         uint dib = FreeImage.Load(FIF.FIF_GIF, input, 0);
         FreeImage.Save(FIF.FIF_PBM, 
         dib,
@@ -128,7 +128,7 @@ namespace WindowsApplication1
 						results= "Timed out at " + seconds + " seconds waiting for application to exit.";
 					}
 				}
-				string filename =file.Name.Remove(file.Name.LastIndexOf("."));
+				string filename =Path.GetFileNameWithoutExtension(file.Name);
 				sw= File.CreateText(output+"\\"+filename+".txt");
 				sw.Write(results);
 				sw.Close();

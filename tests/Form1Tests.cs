@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using System.Windows.Forms;
 using WindowsApplication1;
 using Xunit;
 
@@ -28,29 +26,11 @@ namespace Tests
 			Directory.CreateDirectory(Images);
 			File.Copy("hello.gif", Images + "/hello.gif", true);
 			File.Copy("world.gif", Images + "/world.gif", true);
+			File.Copy("hello.gif", Images + "/nodot", true);
 			string temp = ShowForm1();
 			Assert.Equal("HELLO", File.ReadAllText(temp + "/txt/hello.txt").Trim());
 			Assert.Equal("WORLD", File.ReadAllText(temp + "/txt/world.txt").Trim());
-		}
-
-		[Fact]
-		public void NameWithoutDotFailsTheLoad()
-		{
-			Directory.CreateDirectory(Images);
-			File.WriteAllText(Images + "/nodot", "");
-			Exception thrown = null;
-			ThreadExceptionEventHandler handler = (s, e) => thrown = e.Exception;
-			Application.ThreadException += handler;
-			try
-			{
-				ShowForm1();
-			}
-			finally
-			{
-				Application.ThreadException -= handler;
-				File.Delete(Images + "/nodot");
-			}
-			Assert.Equal("An error occurred running application.", thrown.Message);
+			Assert.Equal("HELLO", File.ReadAllText(temp + "/txt/nodot.txt").Trim());
 		}
 
 		[Fact]
