@@ -77,7 +77,7 @@ namespace WindowsApplication1
 
         // Cuts at the last dot, so "a.b.gif" becomes "a.b"; a name with no dot stays whole.
         string filnavn =Path.GetFileNameWithoutExtension(file.Name);
-        uint dib = FreeImage.Load(FIF.FIF_GIF, input, 0);
+        uint dib = FreeImage.Load(FreeImage.GetFileType(input, 0), input, 0);
         FreeImage.Save(FIF.FIF_PBM, 
         dib,
         source+"\\"+filnavn+".pbm", 0);

@@ -18,6 +18,9 @@ namespace FreeImageAPI
 		static List<IntPtr> bitmaps = new List<IntPtr>();
 
 		[DllImport(Lib)]
+		static extern FIF FreeImage_GetFileType(string filename, int size);
+
+		[DllImport(Lib)]
 		static extern IntPtr FreeImage_Load(FIF fif, string filename, int flags);
 
 		[DllImport(Lib)]
@@ -29,6 +32,11 @@ namespace FreeImageAPI
 		static IntPtr Bitmap(uint dib)
 		{
 			return dib == 0 ? IntPtr.Zero : bitmaps[(int)dib - 1];
+		}
+
+		public static FIF GetFileType(string filename, int size)
+		{
+			return FreeImage_GetFileType(filename.Replace('\\', '/'), size);
 		}
 
 		public static uint Load(FIF fif, string filename, int flags)

@@ -21,11 +21,11 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OcrsEachGifIntoItsTextFile()
+		public void OcrsEachImageIntoItsTextFile()
 		{
 			Directory.CreateDirectory(Images);
 			File.Copy("hello.gif", Images + "/hello.gif", true);
-			File.Copy("world.gif", Images + "/world.gif", true);
+			File.Copy("world.png", Images + "/world.png", true);
 			File.Copy("hello.gif", Images + "/nodot", true);
 			string temp = ShowForm1();
 			Assert.Equal("HELLO", File.ReadAllText(temp + "/txt/hello.txt").Trim());
