@@ -7,8 +7,7 @@ namespace FreeImageAPI
 {
 	public enum FIF
 	{
-		FIF_PBM = 7,
-		FIF_GIF = 25
+		FIF_PBM = 7
 	}
 
 	public static class FreeImage
